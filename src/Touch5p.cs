@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Arms Touch5 when the player enters; reset on each scene start.
+/// </summary>
+public class Touch5p : MonoBehaviour
+{
+
+
+ 
+    // Start is called before the first frame update
+    void Start()
+    {
+        Touch = 0;
+    }
+    public static int Touch = 0;
+
+    void OnTriggerEnter(Collider info)
+    {
+        if (info.tag == "Player")
+        {
+            Touch = 1;
+        }
+    }
+}
