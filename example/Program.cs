@@ -9,19 +9,19 @@ using UnityEngine.UI;
 
 int n = 0;
 SceneManager.sceneLoaded += scene => {
-    var ui = Place("Canvas").AddComponent<UI>();
+    var ui = new GameObject("Canvas").AddComponent<UI>();
     ui.gameObject.AddComponent<A0Call>();
-    ui.pause = Place("PausePanel");
+    ui.pause = new GameObject("PausePanel");
     ui.pause.SetActive(false);
     if (scene.name == "Track") {
-        var car = Place("Car");
+        var car = new GameObject("Car");
         car.tag = "Player";
         car.AddComponent<Collider>();
-        var follow = Place("Camera").AddComponent<Follow>();
+        var follow = new GameObject("Camera").AddComponent<Follow>();
         foreach (var (field, value) in new (string, object)[] {
             ("target", car.transform), ("offsetPosition", new Vector3(0, 3, -6)), ("offsetPositionSpace", Space.Self), ("lookAt", true) })
             typeof(Follow).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(follow, value);
-        Place("HUD").AddComponent<Poimts>().gameObject.AddComponent<Poimts1>();
+        new GameObject("HUD").AddComponent<Poimts>().gameObject.AddComponent<Poimts1>();
         n = 0;
         for (int i = 0; i < 8; i++) Put<CoinPickup>("Coin");
         Put<Touch1p>("Arm1"); Put<Touch>("Trap1");
@@ -31,8 +31,8 @@ SceneManager.sceneLoaded += scene => {
         Put<NewBehaviourScript>("Obstacle");
     }
     if (scene.name == "Game Over") {
-        var score = Place("Score").AddComponent<HighScore>();
-        (score.newhigh, score.highscoreText) = (Place("NewHigh"), score.gameObject.AddComponent<Text>());
+        var score = new GameObject("Score").AddComponent<HighScore>();
+        (score.newhigh, score.highscoreText) = (new GameObject("NewHigh"), score.gameObject.AddComponent<Text>());
         score.newhigh.SetActive(false);
     }
 };
@@ -62,11 +62,9 @@ foreach (var word in args) {
     if (Application.quit) break;
 }
 
-GameObject Place(string name) => new GameObject(name);
-
 string Shown(GameObject panel) => panel.activeSelf ? "shown" : "hidden";
 
 void Put<T>(string name) where T : Component, new() {
     var d = 10 * ++n;
-    Place(name).AddComponent<T>().transform.position = new Vector3(Math.Max(d - 60, 0), 0, Math.Min(d, 60));
+    new GameObject(name).AddComponent<T>().transform.position = new Vector3(Math.Max(d - 60, 0), 0, Math.Min(d, 60));
 }
