@@ -9,7 +9,7 @@ public class A0Call : MonoBehaviour {
     /// Resets both static counters; statics outlive scene loads, so a new run needs this call.
     /// </summary>
     public void Start1(){
-    	Poimts1.currentat = 0;
+    	Poimts1.currentAttempts = 0;
 
         Poimts.currentScore = 0;
     }

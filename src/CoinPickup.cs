@@ -13,7 +13,7 @@ public class CoinPickup : MonoBehaviour {
     void OnTriggerEnter(Collider info) {
         if (info.tag == "Player") {
             Poimts.currentScore += coinValue;
-            Poimts1.currentat += AttemptsValue;
+            Poimts1.currentAttempts += AttemptsValue;
             Destroy(this.gameObject);
         }
     }

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 /// Attempt counter; above 7 it restarts the game after waitTime.
 /// </summary>
 public class Poimts1 : MonoBehaviour {
-    public static int currentat = 0;
+    public static int currentAttempts = 0;
 
 public float waitTime = 1.0f;
 public float offsetY = 11.3f;
@@ -19,12 +19,12 @@ GUIStyle style = GUI.skin.GetStyle("Box");
 
 style.fontSize = 30;
 // Starts at the screen centre plus half its width, so it sits just right of the Points box.
-GUI.Box(new Rect((Screen.width+sizeX)/2,offsetY,sizeX,sizeY),"Attempts: " + currentat);
+GUI.Box(new Rect((Screen.width+sizeX)/2,offsetY,sizeX,sizeY),"Attempts: " + currentAttempts);
 }
     void Update() {
         // Runs every frame while over 7, so a new coroutine starts each frame until the scene
         // loads.
-        if (currentat > 7){
+        if (currentAttempts > 7){
             StartCoroutine(HarmPlayer());
         }
 

@@ -15,7 +15,7 @@ public class Touch : MonoBehaviour
         if (info.tag == "Player" & Touch1p.Touch == 1 )
         {
             Poimts.currentScore -= coinValue;
-            Poimts1.currentat -= AttemptsValue;
+            Poimts1.currentAttempts -= AttemptsValue;
             Destroy(this.gameObject);
         }    
     }

@@ -15,7 +15,7 @@ public class Touch3 : MonoBehaviour
         if (info.tag == "Player" & Touch3p.Touch == 1)
         {
             Poimts.currentScore -= coinValue3;
-            Poimts1.currentat -= AttemptsValue3;
+            Poimts1.currentAttempts -= AttemptsValue3;
             Destroy(this.gameObject);
         }
     }

@@ -15,7 +15,7 @@ public class Touch4 : MonoBehaviour
         if (info.tag == "Player" & Touch4p.Touch == 1)
         {
             Poimts.currentScore -= coinValue4;
-            Poimts1.currentat -= AttemptsValue4;
+            Poimts1.currentAttempts -= AttemptsValue4;
             Destroy(this.gameObject);
         }
     }

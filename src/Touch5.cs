@@ -15,7 +15,7 @@ public class Touch5 : MonoBehaviour
         if (info.tag == "Player" & Touch5p.Touch == 1)
         {
             Poimts.currentScore -= coinValue5;
-            Poimts1.currentat -= AttemptsValue5;
+            Poimts1.currentAttempts -= AttemptsValue5;
             Destroy(this.gameObject);
         }
     }

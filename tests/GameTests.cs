@@ -17,7 +17,7 @@ public class GameTests {
     public GameTests() {
         SceneManager.LoadScene("Test");
         (player, rock) = (Make<Collider>("Car", "Player"), Make<Collider>("Rock"));
-        (Time.timeScale, Poimts.currentScore, Poimts1.currentat) = (1, 0, 0);
+        (Time.timeScale, Poimts.currentScore, Poimts1.currentAttempts) = (1, 0, 0);
         File.Delete("PlayerPrefs.txt");
         Console.SetOut(output);
     }
@@ -29,7 +29,7 @@ public class GameTests {
 
     static string Scene() => SceneManager.GetActiveScene().name;
 
-    static (int, int) Counters() => (Poimts.currentScore, Poimts1.currentat);
+    static (int, int) Counters() => (Poimts.currentScore, Poimts1.currentAttempts);
 
     [Fact]
     public void CoinCountsOnceForThePlayerOnly() {
@@ -53,7 +53,7 @@ public class GameTests {
     void Trap<TArm, TTrap>(int value) where TArm : Component, new() where TTrap : Component, new() {
         var (flag, arm, trap) = (typeof(TArm).GetField("Touch"), Make<TArm>("Arm").gameObject, Make<TTrap>("Trap").gameObject);
         flag.SetValue(null, 1);
-        (Poimts.currentScore, Poimts1.currentat) = (10, 3);
+        (Poimts.currentScore, Poimts1.currentAttempts) = (10, 3);
         Frames(1);
         Assert.Equal(0, flag.GetValue(null));
         trap.SendMessage("OnTriggerEnter", player);
@@ -78,7 +78,7 @@ public class GameTests {
     [Fact]
     public void HudDrawsPointsAndAttemptsSideBySide() {
         Make<Poimts>("Hud").gameObject.AddComponent<Poimts1>();
-        (Poimts.currentScore, Poimts1.currentat) = (4, 2);
+        (Poimts.currentScore, Poimts1.currentAttempts) = (4, 2);
         Frames(1);
         Assert.Equal("Box Rect { x = 330, y = 11.3, width = 140, height = 33.4 } font 30: Points: 4\n" +
             "Box Rect { x = 470, y = 11.3, width = 140, height = 33.4 } font 30: Attempts: 2\n", output.ToString());
@@ -87,9 +87,9 @@ public class GameTests {
     [Fact]
     public void AttemptsAboveSevenStartANewGameAfterWaitTime() {
         Make<Poimts1>("Hud");
-        Poimts1.currentat = 7;
+        Poimts1.currentAttempts = 7;
         Frames(4);
-        (Poimts1.currentat, Time.timeScale) = (8, 0);
+        (Poimts1.currentAttempts, Time.timeScale) = (8, 0);
         Frames(4);
         Time.timeScale = 1;
         Frames(1);
@@ -142,7 +142,7 @@ public class GameTests {
 
     [Fact]
     public void NewRunResetsPointsAndAttempts() {
-        (Poimts.currentScore, Poimts1.currentat) = (5, 6);
+        (Poimts.currentScore, Poimts1.currentAttempts) = (5, 6);
         Make<A0Call>("Canvas").Start1();
         Assert.Equal((0, 0), Counters());
     }
