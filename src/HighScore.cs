@@ -16,13 +16,13 @@ public class HighScore : MonoBehaviour {
         highscore = PlayerPrefs.GetInt("highScore", 0);
         if (Poimts.currentScore > highscore){
              // Shows the new-high banner for waitTime seconds, then hides it.
-             StartCoroutine(HarmPlayer());
+             StartCoroutine(ShowNewHigh());
             highscore = Poimts.currentScore;
             
         }
 
     }
-    IEnumerator HarmPlayer(){
+    IEnumerator ShowNewHigh(){
         
             newhigh.SetActive(true);
             yield return new WaitForSeconds(waitTime);

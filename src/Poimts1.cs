@@ -25,11 +25,11 @@ GUI.Box(new Rect((Screen.width+sizeX)/2,offsetY,sizeX,sizeY),"Attempts: " + curr
         // Runs every frame while over 7, so a new coroutine starts each frame until the scene
         // loads.
         if (currentAttempts > 7){
-            StartCoroutine(HarmPlayer());
+            StartCoroutine(LoadNewGame());
         }
 
     }
-    IEnumerator HarmPlayer(){
+    IEnumerator LoadNewGame(){
       yield return new WaitForSeconds(waitTime);
         SceneManager.LoadScene("New Game");
      yield return null;  
